@@ -59,20 +59,17 @@ public class TDEnemy : MonoBehaviour
             float sqrDisp = displacement.sqrMagnitude;
             if (sqrDisp <= (moveSpeed * moveSpeed))
             {
-                if (sqrDisp < (moveSpeed * moveSpeed))
-                {
-                    displacement.Normalize();
-                    displacement.Scale(new Vector3(moveSpeed, moveSpeed, moveSpeed));
-                }
-                
                 transform.position = transform.position + displacement;
 
-                // Arrival is reported once the target is within one step. TowerDefense then picks
-                // the next waypoint or applies damage.
+                // Within one step it lands on the target and reports its arrival. TowerDefense then
+                // picks the next waypoint or applies damage.
                 towerDefense.OnReachedMoveTarget(this, currentMoveTarget);
             }
             else
             {
+                // Farther away it moves one step of moveSpeed toward the target.
+                displacement.Normalize();
+                displacement.Scale(new Vector3(moveSpeed, moveSpeed, moveSpeed));
                 transform.position = transform.position + displacement;
             }
         }

@@ -29,7 +29,7 @@ public class TowerDefense : MonoBehaviour
         {
             TakeDamage(enemy.GetDamageToDeal());
             
-            Destroy(enemy);
+            Destroy(enemy.gameObject);
         }
         else
         {
@@ -57,6 +57,8 @@ public class TowerDefense : MonoBehaviour
 
     void DieAndLose()
     {
-
+        // The tower defense is removed with its enemies.
+        Debug.Log("Lose");
+        Destroy(gameObject);
     }
 }

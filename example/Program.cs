@@ -13,7 +13,7 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         int seed = 0;
         Scene scene = args.Length == 1 || args.Length == 2 && int.TryParse(args[1], out seed) ? Scene.Load(args[0]) : null;
         if (scene == null)

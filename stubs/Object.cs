@@ -151,11 +151,6 @@ namespace UnityEngine
         {
             return owner.GetComponent<T>();
         }
-
-        public bool CompareTag(string tag)
-        {
-            return owner.CompareTag(tag);
-        }
     }
 
     public class Behaviour : Component

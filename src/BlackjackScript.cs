@@ -82,14 +82,14 @@ public class BlackjackScript : MonoBehaviour
                 if (cardSlot1.cardInSlot != null)
                 {
                     cardSlot1.cardInSlot.Yeet();
-                    // Yeet only moves the card, so the slot reference is cleared here to stop a
-                    // comparison next frame.
-                    cardSlot1.cardInSlot = null;
+                    // Yeet only moves the card, so the card and the slot are unlinked here to
+                    // stop a comparison next frame.
+                    cardSlot1.ClearSlot();
                 }
                 if (cardSlot2.cardInSlot  != null)
                 {
                     cardSlot2.cardInSlot.Yeet();
-                    cardSlot2.cardInSlot = null;
+                    cardSlot2.ClearSlot();
                 }
 
                 // Two replacement cards are queued, 1 unit either side of this object.
@@ -176,9 +176,9 @@ public class BlackjackScript : MonoBehaviour
             Debug.Log("Bust");
             text.GetComponent<TextMeshProUGUI>().text = "Hah you bust";
             cardSlot1.cardInSlot.Yeet();
-            cardSlot1.cardInSlot = null;
+            cardSlot1.ClearSlot();
             cardSlot2.cardInSlot.Yeet();
-            cardSlot2.cardInSlot = null;
+            cardSlot2.ClearSlot();
 
             gen.GenCard(transform.position + new Vector3(1.0f, 0, 0));
             gen.GenCard(transform.position + new Vector3(-1.0f, 0, 0));
@@ -189,9 +189,9 @@ public class BlackjackScript : MonoBehaviour
             Debug.Log("Lose");
             text.GetComponent<TextMeshProUGUI>().text = "You lost";
             cardSlot1.cardInSlot.Yeet();
-            cardSlot1.cardInSlot = null;
+            cardSlot1.ClearSlot();
             cardSlot2.cardInSlot.Yeet();
-            cardSlot2.cardInSlot = null;
+            cardSlot2.ClearSlot();
 
             gen.GenCard(transform.position + new Vector3(1.0f, 0, 0));
             gen.GenCard(transform.position + new Vector3(-1.0f, 0, 0));
@@ -203,9 +203,9 @@ public class BlackjackScript : MonoBehaviour
             Debug.Log("Draw");
             text.GetComponent<TextMeshProUGUI>().text = "Darn a draw";
             cardSlot1.cardInSlot.Yeet();
-            cardSlot1.cardInSlot = null;
+            cardSlot1.ClearSlot();
             cardSlot2.cardInSlot.Yeet();
-            cardSlot2.cardInSlot = null;
+            cardSlot2.ClearSlot();
         }
         //player won
         else

@@ -130,6 +130,13 @@ public class Card : MonoBehaviour
                     halfFlipped = true;
                     flipTimeRemaining = flipDuration / 2;
                 }
+                else
+                {
+                    // The second half ends at full width.
+                    Vector3 scale = transform.localScale;
+                    scale.x = 1.2f;
+                    transform.localScale = scale;
+                }
             }
             else
             {

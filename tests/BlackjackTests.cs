@@ -51,9 +51,9 @@ public class BlackjackTests
         Assert.Equal(thrown, card.IsYeeting());
         Assert.Null(scene.Slots()[0].cardInSlot);
         Assert.False(scene.Slots()[0].gameObject.activeSelf);
+        Assert.Null(card.slot);
         if (!thrown)
         {
-            Assert.Null(card.slot);
             Assert.Equal(new Vector3(-1.5f, 0.0f, -1.0f), card.transform.position);
         }
         scene.Wait(0.1f);
@@ -80,6 +80,7 @@ public class BlackjackTests
         Assert.Equal("Don't waste my time", scene.texts[0].text);
         Assert.True(card.IsYeeting());
         Assert.Null(scene.Slots()[0].cardInSlot);
+        Assert.Null(card.slot);
         scene.Wait(0.1f);
         Assert.Equal(3, scene.PlayerCards().Count);
     }

@@ -172,8 +172,6 @@ public class Sudoku : MonoBehaviour
 
     void OnSudokuFinished()
     {
-        Animator an = GetComponent<Animator>();
-
         foreach (var item in cards_values)
         {
             if (item.obj != null)

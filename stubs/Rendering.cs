@@ -56,10 +56,6 @@ namespace UnityEngine
         }
     }
 
-    public class Animator : Behaviour
-    {
-    }
-
     public class TextMesh : Component
     {
         public string text;

@@ -46,7 +46,7 @@ public class BlackjackTests
         int cards = scene.PlayerCards().Count;
         card.OnReleased(scene.Slots()[0]);
         other.OnReleased(scene.Slots()[1]);
-        scene.Wait(0.02f);
+        scene.Wait(Scene.frameTime);
         Assert.Equal(text, scene.texts[0].text);
         Assert.Equal(thrown, card.IsYeeting());
         Assert.Null(scene.Slots()[0].cardInSlot);

@@ -68,11 +68,11 @@ public class CardTests
         gen.GenCard(new Vector3(1.0f, 2.0f, 0.0f), false);
         gen.GenCard(new Vector3(3.0f, 4.0f, 0.0f));
 
-        scene.Wait(0.02f);
+        scene.Wait(Scene.frameTime);
         Card first = Assert.Single(produced).GetComponent<Card>();
         Assert.Equal(new Vector3(1.0f, 2.0f, 0.0f), first.transform.position);
         Assert.Null(first.sprite.sprite);
-        scene.Wait(0.02f);
+        scene.Wait(Scene.frameTime);
         Assert.NotNull(first.sprite.sprite);
         Assert.Single(produced);
         scene.Wait(0.04f);
@@ -95,7 +95,7 @@ public class CardTests
         CardGen gen = Object.FindObjectOfType<CardGen>();
         gen.tier_two_weighting = gen.tier_three_weighting = gen.tier_four_weighting = gen.tier_one_weighting;
         gen.GenCard(new Vector3(0.0f, 0.0f, 0.0f), false);
-        scene.Wait(0.02f);
+        scene.Wait(Scene.frameTime);
         Card card = scene.PlayerCards()[0];
         Assert.Equal(4, card.icons.Distinct().Count());
         Assert.True(gen.icon_four.enabled);
@@ -115,7 +115,7 @@ public class CardTests
         UnityEngine.Random.InitState(1);
         Scene scene = Scene.Sudoku();
         Card card = scene.PlaceCard(5);
-        scene.Wait(0.02f);
+        scene.Wait(Scene.frameTime);
         Assert.False(card.sprite.enabled);
         scene.Wait(0.3f);
         Assert.True(card.sprite.enabled);
@@ -129,14 +129,14 @@ public class CardTests
         Assert.False(card.IsYeeting());
         Assert.NotEqual(flying, resting);
         Assert.Equal(-1.0f, resting.z);
-        Vector3 offset = resting - (Vector3)GameManager.deckPos;
+        Vector3 offset = resting - GameManager.deckPos;
         offset.z = 0.0f;
         float distance = (float)System.Math.Sqrt(offset.sqrMagnitude);
         Assert.InRange(distance, GameManager.deckRadius, GameManager.boardRadius);
 
         // A destroyed card leaves destroyPrefab, which removes itself later.
         Object.Destroy(card.gameObject);
-        scene.Wait(0.02f);
+        scene.Wait(Scene.frameTime);
         Assert.Equal(resting, Assert.Single(Object.FindObjectsOfType<SelfDestruct>()).transform.position);
     }
 }

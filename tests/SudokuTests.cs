@@ -23,7 +23,7 @@ public class SudokuTests
     {
         UnityEngine.Random.InitState(1);
         Scene scene = Scene.Sudoku();
-        scene.Wait(0.02f);
+        scene.Wait(Scene.frameTime);
         SudokuCardSlot[] slots = Object.FindObjectsOfType<SudokuCardSlot>();
         Assert.InRange(slots.Length, 2, 7);
         int[,] solution = Solution(scene.sudoku);
@@ -38,11 +38,11 @@ public class SudokuTests
             right[i].OnReleased(slots[i]);
         }
         wrong.OnReleased(slots[0]);
-        scene.Wait(0.02f);
+        scene.Wait(Scene.frameTime);
         Assert.True(scene.sudoku);
 
         right[0].OnReleased(slots[0]);
-        scene.Wait(0.02f);
+        scene.Wait(Scene.frameTime);
         Assert.False(scene.sudoku);
         Assert.Empty(Object.FindObjectsOfType<SudokuCardSlot>());
         Assert.All(right, card => Assert.Null(card.slot));

@@ -8,7 +8,7 @@ public class TowerDefenseTests
     {
         Scene scene = Scene.TowerDefense();
         TDEnemy hard = scene.AddEnemy(TDEnemy.Type.Hard);
-        scene.Wait(0.02f);
+        scene.Wait(Scene.frameTime);
         Assert.Equal(new Vector3(3.0f, 0.0f, 0.0f), hard.transform.position);
         // 39 after 13 frames, on the waypoint at 40 after 14, then on toward the next.
         scene.Wait(0.28f);

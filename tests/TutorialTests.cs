@@ -15,7 +15,7 @@ public class TutorialTests
         Assert.Equal(0.5f, text.color.a, 3);
         scene.Wait(1.48f);
         Assert.True(text.gameObject);
-        scene.Wait(0.02f);
+        scene.Wait(Scene.frameTime);
         Assert.False(text.gameObject);
     }
 }
